@@ -31,8 +31,7 @@ public class Follow : MonoBehaviour
             Snakeplayer = transform.parent.GetChild(0).gameObject;
         }
 
-        // followIndex is still its default 0 here because Update sets it, so Start always places
-        // the parent 2 units behind the player on z, at y = 0.
+        followIndex = int.Parse(transform.parent.gameObject.name) - 1;
         if (followIndex == 0)
         {
             transform.parent.position = new Vector3(Snakeplayer.transform.position.x, 0, Snakeplayer.transform.position.z - 2f);

@@ -190,18 +190,16 @@ public class Manager : MonoBehaviour
         var lastTrans = playerobj[PlayerChildCount_ - 2].transform;
         GameObject obj = new GameObject(Nextcount_.ToString());
         playerobj.Add(obj);
-        // The field is replaced by the new clone, so each later call clones the previous clone.
-        PlayerModlePre = Instantiate(PlayerModlePre);
-        PlayerModlePre.transform.SetParent(obj.transform);
-        PlayerModlePre.transform.position = Vector3.zero;
-        PlayerModlePre.transform.rotation = Quaternion.identity;
-        PlayerModlePre.transform.localScale = Vector3.one;
+        GameObject playerModle = Instantiate(PlayerModlePre);
+        playerModle.transform.SetParent(obj.transform);
+        playerModle.transform.position = Vector3.zero;
+        playerModle.transform.rotation = Quaternion.identity;
+        playerModle.transform.localScale = Vector3.one;
 
-        // The reset below acts on the Manager's own object, not on the new member.
         obj.transform.SetParent(playerOriginObj.transform);
-        gameObject.transform.position = Vector3.zero;
-        gameObject.transform.rotation = Quaternion.identity;
-        gameObject.transform.localScale = Vector3.one;
+        obj.transform.position = Vector3.zero;
+        obj.transform.rotation = Quaternion.identity;
+        obj.transform.localScale = Vector3.one;
         obj.transform.position = lastTrans.position + new Vector3(0f, 0f, -2f);
         // Recurses into SetEnable, which recomputes counts, scales the band again and moves the
         // camera again.

@@ -17,8 +17,7 @@ public class MouseClip : MonoBehaviour
         animator_ = GetComponent<Animator>();
         animator_.SetBool("Creep", true);
         Snakeplayer = GameObject.FindGameObjectWithTag("Player");
-        // followIndex is still 0 when Start runs, so the parent is always put 2 units behind the
-        // player on z.
+        followIndex = int.Parse(transform.parent.gameObject.name) - 1;
         if (followIndex == 0)
         {
             transform.parent.position = new Vector3(Snakeplayer.transform.position.x, 0, Snakeplayer.transform.position.z - 2f);
