@@ -108,8 +108,8 @@ public static class Scenes
             body.GetComponent<SkinnedMeshRenderer>().material = Resources.Load<Material>(materials[i % 4]);
 
             var route = Make("" + i, patrols, place);
-            foreach (var corner in new[] { new Vector3(-3, 0, -3), new Vector3(3, 0, -3), new Vector3(3, 0, 3), new Vector3(-3, 0, 3) })
-                Make("Point", route, place + corner);
+            var corners = new[] { new Vector3(-3, 0, -3), new Vector3(3, 0, -3), new Vector3(3, 0, 3), new Vector3(-3, 0, 3) };
+            for (int k = 0; k < 4; k++) Make("" + k, route, place + corners[k]);
             routes.Add(route.transform);
         }
 
