@@ -48,7 +48,7 @@ public static class Program
                 default: Console.WriteLine("Unknown command: " + word[0]); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e)
         {
             Console.WriteLine("Cannot do '" + line + "': " + e.Message);
         }
