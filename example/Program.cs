@@ -80,9 +80,9 @@ public static class Program
         var t = go.transform;
         var parts = new List<string> { "active " + go.activeSelf, "position " + t.position, "forward " + t.forward, "scale " + t.localScale };
         if (t is RectTransform rect) parts.Add("anchored " + rect.anchoredPosition);
-        if (go.GetComponent<Text>() != null) parts.Add("text " + go.GetComponent<Text>().text);
-        if (go.GetComponent<Animator>() != null) parts.Add("animator [" + string.Join(" ", AnimatorBools.Where(go.GetComponent<Animator>().GetBool)) + "]");
-        if (go.GetComponent<Collider>() != null) parts.Add("collider " + (go.GetComponent<Collider>().enabled ? "on" : "off"));
+        if (go.GetComponent<Text>() is Text text) parts.Add("text " + text.text);
+        if (go.GetComponent<Animator>() is Animator animator) parts.Add("animator [" + string.Join(" ", AnimatorBools.Where(animator.GetBool)) + "]");
+        if (go.GetComponent<Collider>() is Collider collider) parts.Add("collider " + (collider.enabled ? "on" : "off"));
         parts.Add("components " + string.Join(" ", t.GetComponentsInParent<Component>().Where(c => c.gameObject == go).Select(c => c.GetType().Name)));
         Console.WriteLine(path + ": " + string.Join(", ", parts));
     }

@@ -60,8 +60,8 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(y * Rad, x * Rad, z * Rad));
         public static Quaternion LookRotation(Vector3 forward)
         {
-            var f = N.Vector3.Normalize(forward.Num);
             if (forward.magnitude < 1e-5f) return identity;
+            var f = N.Vector3.Normalize(forward.Num);
             var right = N.Vector3.Cross(N.Vector3.UnitY, f);
             right = right.Length() < 1e-5f ? N.Vector3.UnitX : N.Vector3.Normalize(right);
             var up = N.Vector3.Cross(f, right);
