@@ -130,8 +130,8 @@ public class Controller_ : MonoBehaviour
             // The camera snaps every frame to the player's "MainPos" child, 3 units behind on
             // world z.
             MainCamera_.transform.position = Player.Instance_.transform.Find("MainPos").position + new Vector3(0, 0, -3f);
-            // A zero stick gives a zero vector, and LookRotation then yields the identity.
-            Quaternion targetRotation = Quaternion.LookRotation(dirPos.normalized);
+            // A zero stick keeps the current heading.
+            Quaternion targetRotation = dirPos == Vector3.zero ? PlayerObj.transform.rotation : Quaternion.LookRotation(dirPos.normalized);
             PlayerObj.transform.rotation = Quaternion.Lerp(PlayerObj.transform.rotation, targetRotation, smoothing);
         }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// When touched, activates the next inactive sibling in ParentObject's parent. Once 6 or more
-/// siblings are active, it asks Manager to spawn one instead.
+/// siblings are active, or none is hidden, it asks Manager to spawn one instead.
 /// </summary>
 public class CurrentCollision : MonoBehaviour
 {
@@ -25,20 +25,23 @@ public class CurrentCollision : MonoBehaviour
 
             int objectCount = 0;
             int count = ParentObject.transform.parent.childCount;
+            int nextIndex = count;
             for (int i = 0; i < count; i++)
             {
                 if (ParentObject.transform.parent.GetChild(i).gameObject.activeSelf == true)
                 {
                     objectCount++;
                 }
+                else if (nextIndex == count)
+                {
+                    nextIndex = i;
+                }
 
             }
-            // GetChild(count) works only if the active children form a prefix. That is, every
-            // child before the first inactive one must be active.
             childCount_ = objectCount;
-            if (childCount_ <= 5)
+            if (childCount_ <= 5 && nextIndex < count)
             {
-                ParentObject.transform.parent.GetChild(childCount_).gameObject.SetActive(true);
+                ParentObject.transform.parent.GetChild(nextIndex).gameObject.SetActive(true);
             }
             else
             {

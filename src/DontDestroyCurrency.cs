@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Only the first instance survives scene loads. Destroy(this) removes just the component, not the
-/// GameObject.
+/// Only the first instance survives scene loads; a later copy destroys its own GameObject.
 /// </summary>
 public class DontDestroyCurrency : MonoBehaviour
 {
@@ -16,7 +15,7 @@ public class DontDestroyCurrency : MonoBehaviour
         }
         else
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
     // Start is called before the first frame update

@@ -228,17 +228,17 @@ public class EnemyScript : MonoBehaviour
 
                        
                     transform.Translate(transform.forward * Time.deltaTime * MoveSpeed, Space.World);
-                    // The yaw set here is the unsigned angle between the two forward vectors (0 to
-                    // 180), not a heading toward the target; Lerp with t = 1 snaps straight to it.
+                    // The yaw set here is the heading toward the target; Lerp with t = 1 snaps
+                    // straight to it.
                     if (Quaternion.Angle(targetAngels, transform.rotation) < 1)
                     {
-                        var tempAngle = Vector3.Angle(transform.forward.normalized, bipTrigger.ThisOnCollider.transform.forward.normalized);
+                        var tempAngle = Vector3.SignedAngle(Vector3.forward, bipTrigger.ThisOnCollider.transform.position - transform.position, Vector3.up);
                         targetAngels = Quaternion.Euler(0, tempAngle, 0);
                         transform.rotation = targetAngels;
                     }
                     else
                     {
-                        var tempAngle = Vector3.Angle(transform.forward.normalized, bipTrigger.ThisOnCollider.transform.forward.normalized);
+                        var tempAngle = Vector3.SignedAngle(Vector3.forward, bipTrigger.ThisOnCollider.transform.position - transform.position, Vector3.up);
                         targetAngels = Quaternion.Euler(0, tempAngle, 0);
                         transform.rotation = Quaternion.Lerp(transform.rotation, targetAngels, 1f);
                     }

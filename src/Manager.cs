@@ -153,14 +153,13 @@ public class Manager : MonoBehaviour
     }
     public void SetEnable()
     {
-        // Each growth step moves the camera 1 up and 1 back to keep the enlarged band in view.
-        MainCamera_.transform.position =new Vector3(MainCamera_.transform.position.x,MainCamera_.transform.position.y+1f,MainCamera_.transform.position.z-1f);
         PlayerChildCount_ = playerOriginObj.transform.childCount;
         // While spare hidden children remain, the next one is shown and given Follow and
         // ControlAnimator; otherwise a new member is built by NewListObj.
         if (Nextcount_ < PlayerChildCount_ - 1 && Currentcount < PlayerChildCount_ - 2)
         {
             Nextcount_++;
+            Currentcount = 0;
             foreach (Transform item in playerOriginObj.transform)
             {
                 if (item.gameObject.activeSelf && item.gameObject.CompareTag("PlayerCamera"))
@@ -178,8 +177,12 @@ public class Manager : MonoBehaviour
         }
         else
         {
+            // The SetEnable that NewListObj calls shows the new member and takes this growth step.
             NewListObj();
+            return;
         }
+        // Each growth step moves the camera 1 up and 1 back to keep the enlarged band in view.
+        MainCamera_.transform.position =new Vector3(MainCamera_.transform.position.x,MainCamera_.transform.position.y+1f,MainCamera_.transform.position.z-1f);
         // Every growth step scales the whole band by 1.05, compounding: after 10 steps about 1.63
         // times.
         playerOriginObj.transform.localScale = playerOriginObj.transform.localScale * 1.05f;
@@ -201,8 +204,7 @@ public class Manager : MonoBehaviour
         obj.transform.rotation = Quaternion.identity;
         obj.transform.localScale = Vector3.one;
         obj.transform.position = lastTrans.position + new Vector3(0f, 0f, -2f);
-        // Recurses into SetEnable, which recomputes counts, scales the band again and moves the
-        // camera again.
+        // SetEnable then shows the new member, moves the camera and scales the band.
         SetEnable();
     }
     public void StartSet()

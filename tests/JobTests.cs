@@ -53,6 +53,9 @@ public class JobTests : GameTest
         Assert.Equal((Find(Hero + "/MainPos").transform.position + new Vector3(0, 0, -3)).ToString(), Find("MainCamera").transform.position.ToString());
         Run("up");
         Assert.False(Find("UICanvas/Joystick").activeSelf || Get<Animator>(Hero).GetBool("Walk"));
+        var heading = hero.forward.ToString();
+        Run("down 700 400");
+        Assert.Equal(heading, hero.forward.ToString());
     }
 
     [Fact]
@@ -85,9 +88,11 @@ public class JobTests : GameTest
     {
         StartGame();
         float toFirst = Distance("Enemies/0/Enemy", "Patrols/0/0");
-        Run("wait 1");
+        Run("touch Enemies/2/Enemy/Bip Enemies/3/Enemy", "wait 1");
         Assert.Equal(toFirst - 1, Distance("Enemies/0/Enemy", "Patrols/0/0"), 1);
         Run("wait 3");
+        var chaser = Find("Enemies/2/Enemy").transform;
+        Assert.InRange(Vector3.Angle(chaser.forward, Find("Enemies/3/Enemy").transform.position - chaser.position), 0f, 5f);
         float toSecond = Distance("Enemies/0/Enemy", "Patrols/0/1");
         Run("wait 1");
         Assert.Equal(toSecond - 1, Distance("Enemies/0/Enemy", "Patrols/0/1"), 1);
@@ -215,7 +220,7 @@ public class JobTests : GameTest
         Assert.Equal("Start", Scene);
         var roots = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects();
         Assert.Equal(1, roots.Count(o => o.GetComponent<DontDestroyCurrency>() != null));
-        Assert.Equal(2, roots.Count(o => o.name == "Currency"));
+        Assert.Single(roots, o => o.name == "Currency");
         Assert.Same(communicator, roots.Single(o => o.name == "UICommunicator").GetComponent<UICommunicator>());
         Assert.Same(communicator, MonoSingleton<UICommunicator>.Instance);
     }

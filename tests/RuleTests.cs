@@ -30,7 +30,8 @@ public class RuleTests : GameTest
             Assert.Equal(Vector3.one.ToString(), member.transform.localScale.ToString());
             Assert.Single(member.transform.GetChild(0).GetComponentsInParent<Follow>());
         }
-        Assert.Equal("(1.48, 1.48, 1.48)", Find("PlayerRoot/Band").transform.localScale.ToString());
+        Assert.Equal("(1.28, 1.28, 1.28)", Find("PlayerRoot/Band").transform.localScale.ToString());
+        Assert.Equal("(0.00, 11.00, -13.00)", Find("MainCamera").transform.position.ToString());
     }
 
     [Fact]
