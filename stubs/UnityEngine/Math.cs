@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using N = System.Numerics;
 
+#pragma warning disable 660, 661
 namespace UnityEngine
 {
     public struct Vector2
@@ -40,7 +41,7 @@ namespace UnityEngine
             float c = Math.Clamp((from.x * to.x + from.y * to.y + from.z * to.z) / d, -1f, 1f);
             return MathF.Acos(c) * 180f / MathF.PI;
         }
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) => N.Vector3.Dot(N.Vector3.Cross(from.Num, to.Num), axis.Num) < 0 ? -Angle(from, to) : Angle(from, to);
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) => MathF.CopySign(Angle(from, to), N.Vector3.Dot(N.Vector3.Cross(from.Num, to.Num), axis.Num));
         internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         internal static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
         internal N.Vector3 Num => new N.Vector3(x, y, z);
@@ -52,8 +53,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-        public override bool Equals(object o) => o is Vector3 v && this == v;
-        public override int GetHashCode() => (x, y, z).GetHashCode();
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
