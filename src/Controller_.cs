@@ -28,16 +28,16 @@ public class Controller_ : MonoBehaviour
     /// </summary>
     private float Speed = 2f;
     private Camera MainCamera_;
-    private bool isActiveTrue = false;
+    private bool isTouching = false;
     float biLv;
     public Vector3 dis;
     public float smoothing;
-    Vector2 startSmalPoint;
+    Vector2 startSmallPoint;
     void Awake()
     {
         MainCamera_ = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
-        // The knob's rest position, used only by GetAnlge.
-        startSmalPoint = smallRect.anchoredPosition;
+        // The knob's rest position, used only by GetAngle.
+        startSmallPoint = smallRect.anchoredPosition;
         bigRect.gameObject.SetActive(true);
     }
     void Start()
@@ -66,7 +66,7 @@ public class Controller_ : MonoBehaviour
         {
             Speed = 2f;
         }
-        ThisMouseButtonDown();
+        UpdateJoystick();
         // Keyboard A is a debug shortcut.
         if (Input.GetKeyDown(KeyCode.A))
         {
@@ -76,14 +76,14 @@ public class Controller_ : MonoBehaviour
 
     }
     //角度获取 無用
-    public float GetAnlge()
+    public float GetAngle()
     {
-        Vector2 mouseFormal = startSmalPoint - new Vector2(0, smallRect.anchoredPosition.y);
+        Vector2 mouseFormal = startSmallPoint - new Vector2(0, smallRect.anchoredPosition.y);
         Vector2 mouseLength1 = new Vector2(smallRect.anchoredPosition.x, 0) - new Vector2(0, smallRect.anchoredPosition.y);
-        Vector2 mouseLength2 = new Vector2(smallRect.anchoredPosition.x, 0) - startSmalPoint;
+        Vector2 mouseLength2 = new Vector2(smallRect.anchoredPosition.x, 0) - startSmallPoint;
         float length1 = Vector2.Distance(smallRect.anchoredPosition, new Vector2(0, smallRect.anchoredPosition.y));
         float length2 = Vector2.Distance(Vector2.zero, new Vector2(0, smallRect.anchoredPosition.y));
-        float length3 = Vector2.Distance(smallRect.anchoredPosition, startSmalPoint);
+        float length3 = Vector2.Distance(smallRect.anchoredPosition, startSmallPoint);
         // Always returns 0, whatever the knob position.
         return 0f;
     }
@@ -97,20 +97,20 @@ public class Controller_ : MonoBehaviour
         animator_.SetBool("Attack", true);
         yield return new WaitForSeconds(0.5f);
     }
-    void ThisMouseButtonDown()
+    void UpdateJoystick()
     {
         if (Input.GetMouseButtonDown(0))
         {
             Debug.Log("MouseDown!");
             animator_.SetBool("Walk", true);
-            isActiveTrue = true;
+            isTouching = true;
             bigRect.gameObject.SetActive(true);
             // Places the joystick base under the touch. Anchored positions are measured from the
             // screen centre, so half the screen size is subtracted. biLv scales the input and is
             // 1.
             bigRect.anchoredPosition = Input.mousePosition * biLv - new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         }
-        if (isActiveTrue == true)
+        if (isTouching == true)
         {
             animator_.SetBool("Attack", true);
             // Knob offset relative to the base.
@@ -140,7 +140,7 @@ public class Controller_ : MonoBehaviour
             animator_.SetBool("Attack", false);
             animator_.SetBool("Walk", false);
             Debug.Log("MouseUp!");
-            isActiveTrue = false;
+            isTouching = false;
             bigRect.gameObject.SetActive(false);
             smallRect.anchoredPosition = Vector2.zero;
         }

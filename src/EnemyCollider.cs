@@ -23,8 +23,8 @@ public class EnemyCollider : MonoBehaviour
         // The last instance to wake becomes Instance_. With several of them, the others are
         // reached only through their own reference.
         _instance = this;
-        Transform[] TransFparentTrans = GetComponentsInChildren<Transform>();
-        foreach (var item in TransFparentTrans)
+        Transform[] childTransforms = GetComponentsInChildren<Transform>();
+        foreach (var item in childTransforms)
         {
             // When several children match, the last one found wins.
             if (item.GetComponent<Collider>() && item.tag == "EnemyWeapon")
@@ -39,8 +39,8 @@ public class EnemyCollider : MonoBehaviour
         // Retried in Start for children added after Awake.
         if(Thiscollider == null)
         {
-            Transform[] TransFparentTrans = GetComponentsInChildren<Transform>();
-            foreach (var item in TransFparentTrans)
+            Transform[] childTransforms = GetComponentsInChildren<Transform>();
+            foreach (var item in childTransforms)
             {
                 if (item.GetComponent<Collider>() && item.tag == "EnemyWeapon")
                 {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Follower in a chain. Child 0 of the parent is the leader. Each follower chases the child at
-/// index b - 2.
+/// index chainPosition - 2.
 /// </summary>
 public class EnemyFollow : MonoBehaviour
 {
@@ -23,14 +23,13 @@ public class EnemyFollow : MonoBehaviour
     public GameObject Snakeplayer;
     float TheSpeed=2;
     float StopDistance=1.5f;
-    int assad;
-    int b;
+    int chainPosition;
     Animator animator_;
     Material material_;
     // Start is called before the first frame update
     void Start()
     {
-        b = 0;
+        chainPosition = 0;
         _instance = this;
         animator_ = GetComponent<Animator>();
         animator_.SetBool("Creep", true);
@@ -38,13 +37,13 @@ public class EnemyFollow : MonoBehaviour
         // Spawns 5 units in front of the leader on world z.
         transform.position = transform.parent.GetChild(0).gameObject.transform.position + new Vector3(0, 0, 5f);
 
-        // b is the count of active siblings including this one, taken once at Start. For example,
-        // b == 2 means this is the first follower after the leader.
+        // chainPosition is the count of active siblings including this one, taken once at Start.
+        // For example, chainPosition == 2 means this is the first follower after the leader.
         for (int i = 0; i < transform.parent.childCount; i++)
         {
             if (transform.parent.GetChild(i).gameObject.activeSelf == true)
             {
-                b++;
+                chainPosition++;
             }
         }
         if(Snakeplayer == null)
@@ -54,16 +53,16 @@ public class EnemyFollow : MonoBehaviour
 
         // Copies the leader's "RootBody" material to this follower's own "RootBody" meshes. Using
         // .material gives the leader its own material instance.
-        Transform[] SpawntowerChildTrans = transform.parent.GetChild(0).GetComponentsInChildren<Transform>();
-        foreach (var item in SpawntowerChildTrans)
+        Transform[] leaderChildTransforms = transform.parent.GetChild(0).GetComponentsInChildren<Transform>();
+        foreach (var item in leaderChildTransforms)
         {
             if (item.GetComponent<SkinnedMeshRenderer>() && item.tag == "RootBody")
             {
                 material_ = item.GetComponent<SkinnedMeshRenderer>().material;
             }
         }
-        Transform[] TransFparentTrans = GetComponentsInChildren<Transform>();
-        foreach (var item in TransFparentTrans)
+        Transform[] childTransforms = GetComponentsInChildren<Transform>();
+        foreach (var item in childTransforms)
         {
             if (item.GetComponent<SkinnedMeshRenderer>() && item.tag == "RootBody")
             {
@@ -81,16 +80,16 @@ public class EnemyFollow : MonoBehaviour
             {
                 animator_.SetBool("Creep", true);
             }
-            if (b == 2)
+            if (chainPosition == 2)
             {
                 transform.LookAt(Snakeplayer.transform);
                 // Starts a new coroutine every frame. Each one moves the follower once after a 1 s
                 // delay, so movement lags the target by about a second.
                 StartCoroutine(theMove());
             }
-            else if (b > 2)
+            else if (chainPosition > 2)
             {
-                transform.LookAt(transform.parent.GetChild(b - 2).transform);
+                transform.LookAt(transform.parent.GetChild(chainPosition - 2).transform);
                 StartCoroutine(theMove());
             }
 
@@ -98,32 +97,32 @@ public class EnemyFollow : MonoBehaviour
     IEnumerator theMove()
     {
         yield return new WaitForSeconds(1f);
-        if (b == 2)
+        if (chainPosition == 2)
         {
-            Vector3 dircetion = Vector3.Normalize(Snakeplayer.transform.position - transform.position);
+            Vector3 direction = Vector3.Normalize(Snakeplayer.transform.position - transform.position);
  
             if (Mathf.Abs(Vector3.Distance(Snakeplayer.transform.position, transform.position)) > StopDistance)
             {
                 // Moves only while farther than StopDistance (1.5). Inside that range it holds
                 // position.
-                transform.Translate(dircetion * Time.deltaTime * TheSpeed, Space.World);
+                transform.Translate(direction * Time.deltaTime * TheSpeed, Space.World);
 			}
             else if (Mathf.Abs(Vector3.Distance(Snakeplayer.transform.position, transform.position)) <= StopDistance)
             {
                 transform.position = transform.position;
             }
         }
-        else if (b > 2)
+        else if (chainPosition > 2)
         {
-            Vector3 dircetion = Vector3.Normalize(transform.parent.GetChild(b - 2).position - transform.position);
-            if (Mathf.Abs(Vector3.Distance(transform.parent.GetChild(b - 2).position, transform.position)) > StopDistance)
+            Vector3 direction = Vector3.Normalize(transform.parent.GetChild(chainPosition - 2).position - transform.position);
+            if (Mathf.Abs(Vector3.Distance(transform.parent.GetChild(chainPosition - 2).position, transform.position)) > StopDistance)
             {
-                transform.LookAt(transform.parent.GetChild(b - 2).transform);
-                transform.Translate(dircetion * Time.deltaTime * TheSpeed, Space.World);
+                transform.LookAt(transform.parent.GetChild(chainPosition - 2).transform);
+                transform.Translate(direction * Time.deltaTime * TheSpeed, Space.World);
 			}
-            else if (Mathf.Abs(Vector3.Distance(transform.parent.GetChild(b - 2).position, transform.position)) <= StopDistance)
+            else if (Mathf.Abs(Vector3.Distance(transform.parent.GetChild(chainPosition - 2).position, transform.position)) <= StopDistance)
             {
-                transform.LookAt(transform.parent.GetChild(b - 2).transform);
+                transform.LookAt(transform.parent.GetChild(chainPosition - 2).transform);
                 transform.position = transform.position;
             }
         }

@@ -37,7 +37,7 @@ public class EnemyScript : MonoBehaviour
     [SerializeField] private float MoveSpeed = 1f;
     [SerializeField] private UnityEngine.UI.Text textCount;
     [HideInInspector] public string strText;
-    private string str2;
+    private string countLabel;
     /// <summary>
     /// 敌人主父类
     /// </summary>
@@ -52,7 +52,7 @@ public class EnemyScript : MonoBehaviour
     /// </summary>
     [SerializeField] private float rotateSpeed = 0.5f;
 
-    private Quaternion targetAngels;
+    private Quaternion targetRotation;
     [SerializeField] private float normalRotateSpeed = 0.5f;
     private float RateTime = 0.3f;
     private float nextTime = 0.3f;
@@ -60,7 +60,7 @@ public class EnemyScript : MonoBehaviour
     private float WaitTimeToStart;
     private BipTrigger bipTrigger;
 
-    private int transform_Count;
+    private int patrolIndex;
     public Transform[] partolTrans;
     private int Num_;
 
@@ -81,7 +81,7 @@ public class EnemyScript : MonoBehaviour
         bipTrigger = transform.GetChild(0).GetComponent<BipTrigger>();
         WaitTimeToStart = Manager.Instance_.waitTime[Num_];
         Angle_ = Manager.Instance_.Anglestate[Num_];
-        targetAngels = Quaternion.Euler(0f, Angle_, 0f);
+        targetRotation = Quaternion.Euler(0f, Angle_, 0f);
         enemyAnimator = GetComponent<Animator>();
         Playertrans = GameObject.FindGameObjectWithTag("Player").transform;
         // Layers 1 and 2 are forced to full weight here and re-forced every frame in Update.
@@ -90,7 +90,7 @@ public class EnemyScript : MonoBehaviour
        
         transform_ = Manager.Instance_.EnemyTrans.transform;
         textCount = Manager.Instance_.UICavans.transform.Find("EnemyCountText").GetComponent<Text>();
-        str2 = "剩余敌人：";
+        countLabel = "剩余敌人：";
     }
 
     private void Update()
@@ -134,7 +134,7 @@ public class EnemyScript : MonoBehaviour
                 }
             }
             strText = (transform_.childCount - EnemyCount).ToString();
-            textCount.text = str2 + strText;
+            textCount.text = countLabel + strText;
         }
 
         if (other.gameObject.CompareTag("EnemyWeapon"))
@@ -150,7 +150,7 @@ public class EnemyScript : MonoBehaviour
                 }
             }
             strText = (transform_.childCount - EnemyCount).ToString();
-            textCount.text = str2 + strText;
+            textCount.text = countLabel + strText;
         }
         // strText stays null until the first weapon hit, so triggers from other tags cannot end
         // the game.
@@ -230,17 +230,17 @@ public class EnemyScript : MonoBehaviour
                     transform.Translate(transform.forward * Time.deltaTime * MoveSpeed, Space.World);
                     // The yaw set here is the heading toward the target; Lerp with t = 1 snaps
                     // straight to it.
-                    if (Quaternion.Angle(targetAngels, transform.rotation) < 1)
+                    if (Quaternion.Angle(targetRotation, transform.rotation) < 1)
                     {
                         var tempAngle = Vector3.SignedAngle(Vector3.forward, bipTrigger.ThisOnCollider.transform.position - transform.position, Vector3.up);
-                        targetAngels = Quaternion.Euler(0, tempAngle, 0);
-                        transform.rotation = targetAngels;
+                        targetRotation = Quaternion.Euler(0, tempAngle, 0);
+                        transform.rotation = targetRotation;
                     }
                     else
                     {
                         var tempAngle = Vector3.SignedAngle(Vector3.forward, bipTrigger.ThisOnCollider.transform.position - transform.position, Vector3.up);
-                        targetAngels = Quaternion.Euler(0, tempAngle, 0);
-                        transform.rotation = Quaternion.Lerp(transform.rotation, targetAngels, 1f);
+                        targetRotation = Quaternion.Euler(0, tempAngle, 0);
+                        transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, 1f);
                     }
                 }
             }
@@ -256,26 +256,26 @@ public class EnemyScript : MonoBehaviour
     /// </summary>
     private void Patrol()
     {
-        if (Vector3.Distance(transform.position, partolTrans[transform_Count].position) > 1)
+        if (Vector3.Distance(transform.position, partolTrans[patrolIndex].position) > 1)
         {
-          var A = Vector3.Angle(partolTrans[transform_Count].position - transform.position, transform.forward);
+          var A = Vector3.Angle(partolTrans[patrolIndex].position - transform.position, transform.forward);
                 if (waitTimetoMove <= 0f)
                 {
-                    transform.LookAt(partolTrans[transform_Count]);
+                    transform.LookAt(partolTrans[patrolIndex]);
                     waitTimetoMove = 0.5f;
                 }
 
             // The step uses the normalised direction, so speed stays MoveSpeed units per second
             // whatever the distance.
-            transform.Translate((partolTrans[transform_Count].position - transform.position).normalized * Time.deltaTime * MoveSpeed, Space.World);
+            transform.Translate((partolTrans[patrolIndex].position - transform.position).normalized * Time.deltaTime * MoveSpeed, Space.World);
         }
         else
         {
-            transform_Count++;
+            patrolIndex++;
         }
-        if (transform_Count > 3)
+        if (patrolIndex > 3)
         {
-            transform_Count = 0;
+            patrolIndex = 0;
         }
     }
 }

@@ -193,11 +193,11 @@ public class Manager : MonoBehaviour
         var lastTrans = playerobj[PlayerChildCount_ - 2].transform;
         GameObject obj = new GameObject(Nextcount_.ToString());
         playerobj.Add(obj);
-        GameObject playerModle = Instantiate(PlayerModlePre);
-        playerModle.transform.SetParent(obj.transform);
-        playerModle.transform.position = Vector3.zero;
-        playerModle.transform.rotation = Quaternion.identity;
-        playerModle.transform.localScale = Vector3.one;
+        GameObject playerModel = Instantiate(PlayerModlePre);
+        playerModel.transform.SetParent(obj.transform);
+        playerModel.transform.position = Vector3.zero;
+        playerModel.transform.rotation = Quaternion.identity;
+        playerModel.transform.localScale = Vector3.one;
 
         obj.transform.SetParent(playerOriginObj.transform);
         obj.transform.position = Vector3.zero;
