@@ -35,7 +35,7 @@ public class EnemyFollow : MonoBehaviour
         animator_.SetBool("Creep", true);
    
         // Spawns 5 units in front of the leader on world z.
-        transform.position = transform.parent.GetChild(0).gameObject.transform.position + new Vector3(0, 0, 5f);
+        transform.position = transform.parent.GetChild(0).position + new Vector3(0, 0, 5f);
 
         // chainPosition is the count of active siblings including this one, taken once at Start.
         // For example, chainPosition == 2 means this is the first follower after the leader.

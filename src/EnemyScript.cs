@@ -158,7 +158,7 @@ public class EnemyScript : MonoBehaviour
         {
             // Win fires only on the exact string "0"; a total that skips past zero into negatives
             // never calls WinGame.
-            if (strText.ToString() == "0")
+            if (strText == "0")
             {
                 Manager.Instance_.WinGame();
             }
@@ -258,7 +258,6 @@ public class EnemyScript : MonoBehaviour
     {
         if (Vector3.Distance(transform.position, partolTrans[patrolIndex].position) > 1)
         {
-          var A = Vector3.Angle(partolTrans[patrolIndex].position - transform.position, transform.forward);
                 if (waitTimetoMove <= 0f)
                 {
                     transform.LookAt(partolTrans[patrolIndex]);

@@ -102,7 +102,7 @@ public class Manager : MonoBehaviour
         // Random.Range with ints excludes the upper bound, so 0 to 6: PlayerPos needs at least
         // seven entries.
         RanNum = Random.Range(0, 7);
-        player_ = GameObject.FindGameObjectWithTag("Player").transform.gameObject;//查找物体标签
+        player_ = GameObject.FindGameObjectWithTag("Player");//查找物体标签
         MainCamera_ = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         playerOriginObj.transform.parent.position = PlayerPos[RanNum].position;
     }
@@ -225,7 +225,7 @@ public class Manager : MonoBehaviour
                     NewObj.AddComponent<EnemyFollow>();
                 }
                 NewObj.name = i.ToString();
-                NewObj.transform.SetParent(EnemyTrans.transform.GetChild(i).gameObject.transform);
+                NewObj.transform.SetParent(EnemyTrans.transform.GetChild(i));
                 NewObj.transform.position = Vector3.zero;
                 NewObj.transform.rotation = Quaternion.identity;
                 NewObj.transform.localScale = Vector3.one;

@@ -61,7 +61,7 @@ public class Player : MonoBehaviour
         // matches longer tags that include "Enemy1".
         foreach (Collider thisCollider in other.transform.GetComponentsInParent<Collider>())
         {
-            if (("" + "\n" + thisCollider.transform.tag).Contains("Enemy1"))
+            if (thisCollider.transform.tag.Contains("Enemy1"))
             {
                 num++;
             }

@@ -59,7 +59,7 @@ public class PlayerCollider : MonoBehaviour
     /// </summary>
     void CloseCollider()
     {
-        Thiscollider.enabled = false; ;
+        Thiscollider.enabled = false;
     }
     void StartCollider()
     {
