@@ -97,7 +97,7 @@ public class Manager : MonoBehaviour
     private void Awake()
     {
         LevelParent = GameObject.FindWithTag("LevelPar").transform;
-        InstantiateObj(Resources.Load<GameObject>("Level/level1"), LevelParent);
+        InstantiateObj(Resources.Load<GameObject>(Route.level_1_Path), LevelParent);
         UICavans.GetComponent<CanvasScaler>().referenceResolution = new Vector2(Screen.width, Screen.height);
         // Random.Range with ints excludes the upper bound, so 0 to 6: PlayerPos needs at least
         // seven entries.
