@@ -200,7 +200,6 @@ public class Manager : MonoBehaviour
         playerModel.transform.localScale = Vector3.one;
 
         obj.transform.SetParent(playerOriginObj.transform);
-        obj.transform.position = Vector3.zero;
         obj.transform.rotation = Quaternion.identity;
         obj.transform.localScale = Vector3.one;
         obj.transform.position = lastTrans.position + new Vector3(0f, 0f, -2f);
